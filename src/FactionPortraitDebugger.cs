@@ -1,6 +1,5 @@
 using Fennelia.Utilities;
 using SongsOfConquest.Client.Adventure.UI;
-using SongsOfConquest.Client.Gamestate;
 using SongsOfConquest.Client.Settings;
 using SongsOfConquest.Client.UI;
 using SongsOfConquest.Common;

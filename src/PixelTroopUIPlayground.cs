@@ -1,12 +1,9 @@
-using SongsOfConquest.Client.Actions;
 using SongsOfConquest.Client.Adventure.UI;
 using SongsOfConquest.Client.MapEntities;
 using SongsOfConquest.Client.Settings;
 using SongsOfConquest.Client.UI;
 using SongsOfConquest.Client.View;
-using SongsOfConquest.Client.View.Animation;
 using SongsOfConquest.Common;
-using SongsOfConquest.Common.Action;
 using SongsOfConquest.Common.GameActions;
 using SongsOfConquest.Common.Gamestate;
 using SongsOfConquest.Common.Gamestate.Unit;

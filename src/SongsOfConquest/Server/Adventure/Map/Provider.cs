@@ -1,0 +1,13 @@
+namespace SongsOfConquest.Server.Adventure.Map
+{
+    /// <summary>
+    /// The server's map provider.
+    /// </summary>
+    public class Provider
+    {
+        public enum LevelType
+        {
+            Endless,
+        }
+    }
+}
