@@ -83,7 +83,11 @@ namespace UnityEngine
 
         internal void Send(string message)
         {
-            FindMethod(message)?.Invoke(this, null);
+            var method = FindMethod(message);
+            if (method != null)
+            {
+                EngineHost.Guard(() => method.Invoke(this, null));
+            }
         }
 
         private MethodInfo FindMethod(string name)
@@ -106,7 +110,7 @@ namespace UnityEngine
         public void Invoke(string methodName, float time)
         {
             var method = FindMethod(methodName);
-            EngineHost.Schedule(Time.time + time, this, () => method.Invoke(this, null));
+            EngineHost.Schedule(Time.time + time, this, () => EngineHost.Guard(() => method.Invoke(this, null)));
         }
 
         /// <summary>

@@ -94,8 +94,13 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>
+        /// What the host did between frames belongs to the frame before, so what it destroyed is
+        /// gone before this one starts.
+        /// </summary>
         public static void RunFrame()
         {
+            DestroyQueued();
             keysDown = _pressed;
             _pressed = new HashSet<KeyCode>();
             Time.time += FrameTime;
@@ -128,7 +133,11 @@ namespace UnityEngine
             Resume(ref _nextFrame);
             Resume(ref _endOfFrame);
             keysDown.Clear();
+            DestroyQueued();
+        }
 
+        private static void DestroyQueued()
+        {
             var destroyed = destroyQueue.ToList();
             destroyQueue.Clear();
             destroyed.ForEach(x => x.DestroyNow());
@@ -146,9 +155,27 @@ namespace UnityEngine
 
         internal static void Step(MonoBehaviour owner, IEnumerator routine)
         {
-            if (routine.MoveNext())
+            var more = false;
+            Guard(() => more = routine.MoveNext());
+            if (more)
             {
                 (routine.Current is WaitForEndOfFrame ? _endOfFrame : _nextFrame).Add((owner, routine));
+            }
+        }
+
+        /// <summary>
+        /// As the engine does, an exception thrown by a script is logged and the frame goes on.
+        /// </summary>
+        public static void Guard(Action action)
+        {
+            try
+            {
+                action();
+            }
+            catch (Exception exception)
+            {
+                var inner = exception is System.Reflection.TargetInvocationException ? exception.InnerException : exception;
+                Debug.LogError($"{inner.GetType().Name}: {inner.Message}");
             }
         }
 

@@ -24,6 +24,8 @@ namespace Zenject
             _instances[typeof(T)] = instance;
         }
 
+        public T Resolve<T>() => (T)_instances[typeof(T)];
+
         /// <summary>
         /// Fills every [Inject] field, inherited private ones too; throws, naming the type, when
         /// a field's type is not bound.

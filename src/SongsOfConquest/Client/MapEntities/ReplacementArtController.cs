@@ -5,7 +5,8 @@ using Zenject;
 namespace SongsOfConquest.Client.MapEntities
 {
     /// <summary>
-    /// Shows the project's replacement art for a claim or building state on its renderer.
+    /// Shows the project's replacement art for a claim or building state on its renderer; one that
+    /// was not injected with a project keeps the art it has.
     /// </summary>
     public class ReplacementArtController : MonoBehaviour
     {
@@ -17,12 +18,20 @@ namespace SongsOfConquest.Client.MapEntities
 
         public void SetState(MapEntityClaimState state)
         {
-            _renderer.material.mainTexture = _project.GetArt(state);
+            Show(_project?.GetArt(state));
         }
 
         public void SetState(BuildingState state)
         {
-            _renderer.material.mainTexture = _project.GetArt(state);
+            Show(_project?.GetArt(state));
+        }
+
+        private void Show(Texture2D art)
+        {
+            if (art != null)
+            {
+                _renderer.material.mainTexture = art;
+            }
         }
     }
 }
