@@ -166,7 +166,7 @@ namespace Example
                 case UITextMesh text:
                     return $" \"{text.Text}\"";
                 case Image image:
-                    return $" {image.sprite?.name ?? "no sprite"}, size {image.rectTransform.sizeDelta}, scale {image.transform.localScale.x}, pivot {image.rectTransform.pivot}";
+                    return $" {image.sprite?.name ?? "no sprite"}, size {image.rectTransform.sizeDelta}, scale {image.transform.localScale}, pivot {image.rectTransform.pivot}";
                 case RawImage image:
                     return $" {image.texture?.name ?? "no texture"}";
                 case Toggle toggle:
@@ -185,7 +185,8 @@ namespace Example
                     return $" intensity {emission.Intensity}";
                 case CartographyDebugRenderer renderer when Kit.Get(renderer, "_manager") is CartographyManager manager:
                     var settings = ((CartographyManifest)Kit.Get(renderer, "_manifest")).Settings;
-                    return $" drew {manager.DrawnCells} cells, {manager.DrawnBrushes} tile brushes; texture arrays of depth {settings.Terrain.TextureArray?.depth}, {settings.Water.TextureArray?.depth}, {settings.Roads.TextureArray?.depth}";
+                    var (theme, type) = ((byte)Kit.Get(renderer, "_theme"), (byte)Kit.Get(renderer, "_type"));
+                    return $" drew {manager.DrawnCells} cells, {manager.DrawnBrushes} tile brushes, theme {theme} type {type} in {manager.Statistics.GetTypePercent(theme, type):P0}; texture arrays of depth {settings.Terrain.TextureArray?.depth}, {settings.Water.TextureArray?.depth}, {settings.Roads.TextureArray?.depth}";
                 case CartographyPropertyEffectCamera camera when Kit.Get(camera, "_effectCamera") is Fennelia.Cartography.Effects.ShaderPropertyEffectCamera effect:
                     return $" {effect.Data}";
                 default:
