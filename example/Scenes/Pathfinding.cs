@@ -25,7 +25,7 @@ namespace Example
 
         /// <summary>
         /// Spawns two node labels and a path node label, despawns the first node label, spawns
-        /// again (reusing it) and moves that label.
+        /// again (reusing it) and moves that label, then despawns the second.
         /// </summary>
         private static Action PathfinderLabels(DiContainer container)
         {
@@ -40,10 +40,11 @@ namespace Example
             return () =>
             {
                 var first = nodes.Spawn(new float3(1, 0, 2), new Node { GCost = 1.25f, HCost = 2.5f });
-                nodes.Spawn(new float3(2, 0, 2), new Node { GCost = 3, HCost = 0.04f });
+                var second = nodes.Spawn(new float3(2, 0, 2), new Node { GCost = 3, HCost = 0.04f });
                 pathNodes.Spawn(new float3(1, 0, 2), new PathNode { travelCost = 1.5f });
                 nodes.Despawn(first);
                 nodes.Spawn(new float3(3, 0, 2), new Node { GCost = 4, HCost = 1 }).SetPosition(new Vector2(30, 20));
+                nodes.Despawn(second);
             };
         }
     }
