@@ -32,6 +32,7 @@ namespace Tests
             runner.Step("pick:Slot Dropdown=2");
             runner.Step("pick:Tier Dropdown=1");
             Assert.Equal(new[] { "Artifact 2(Clone)" }, Shown(runner));
+            Assert.Equal(new Vector3(1, 0, 0).ToString(), GameObject.Find("Artifact 2(Clone)").transform.localPosition.ToString());
 
             runner.Step("key:T");
             Assert.Equal(0, Atmosphere.time);
@@ -52,37 +53,32 @@ namespace Tests
         }
 
         [Fact]
-        public void DistributorWrapsAtMaxWidthAndMeasuresOnlyTheBody()
-        {
-            new Runner("artifact-playground");
-            var placed = Enumerable.Range(0, 6).Select(x => GameObject.Find($"Artifact {x}(Clone)").transform.localPosition).ToArray();
-
-            Assert.Equal(new[] { 1.5f, 5, 8, 1, 4, 7 }, placed.Select(x => x.x));
-            Assert.Equal(new[] { 0f, 0, 0, 1, 1, 1 }, placed.Select(x => x.z));
-        }
-
-        [Fact]
-        public void DistributorRowsBreaksAndSkippedRenderers()
+        public void DistributorRowsBreaksMaxWidthPaddingAndSkippedRenderers()
         {
             EngineHost.Reset();
-            var root = Add<HorizontalObjectDistributor>(Node("Root"), "_spacing", new Unity.Mathematics.float2(1, 5));
+            var root = Add<HorizontalObjectDistributor>(Node("Root"), "_spacing", new Unity.Mathematics.float2(1, 5), "_maxWidth", 6f);
             Node("break", root.gameObject);
             Body(Node("A", root.gameObject), 2);
+            Node("BREAK", root.gameObject);
             var skipped = Node("B", root.gameObject);
             Body(skipped, 2);
             Body(Node("Emission Part", skipped), 9);
+            Body(Node("Big FX", skipped), 9);
             Add<SelectableIgnoreBehavior>(Body(Node("Selectable", skipped), 9).gameObject);
             Add<ParticleSystem>(Body(Node("Particles", skipped), 9).gameObject);
             Add<EmissionController>(Body(Node("Glow", skipped), 9).gameObject);
             Body(Node("Other Layer", skipped), 9).gameObject.layer = 3;
-            Node("BREAK", root.gameObject);
             Add<ObjectDistributorLayout>(Body(Node("C", root.gameObject), 2).gameObject, "_padding", 1f);
+            Body(Node("D", root.gameObject), 2);
+            Body(Node("E", root.gameObject), 2);
 
             root.Distribute();
 
-            // The leading break starts no row but, like an empty child, takes one spacing.
-            Assert.Equal(new[] { 2f, 5, 2 }, new[] { "A", "B", "C" }.Select(x => GameObject.Find(x).transform.localPosition.x));
-            Assert.Equal(new[] { 0f, 0, 5 }, new[] { "A", "B", "C" }.Select(x => GameObject.Find(x).transform.localPosition.z));
+            // The leading break starts no row but, like an empty child, takes one spacing; a row
+            // wraps after the child that reaches the max width.
+            var names = new[] { "A", "B", "C", "D", "E" };
+            Assert.Equal(new[] { 2f, 1, 5, 1, 4 }, names.Select(x => GameObject.Find(x).transform.localPosition.x));
+            Assert.Equal(new[] { 0f, 5, 5, 10, 10 }, names.Select(x => GameObject.Find(x).transform.localPosition.z));
         }
 
         [Fact]
