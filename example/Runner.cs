@@ -87,7 +87,8 @@ namespace Example
                     case "enable":
                         done = Act<Transform>(Find(target), x => x.gameObject.SetActive(kind == "enable"));
                         break;
-                    case "frames" when int.TryParse(argument, out frames):
+                    case "frames" when int.TryParse(argument, out var count):
+                        frames = count;
                         break;
                     default:
                         done = false;

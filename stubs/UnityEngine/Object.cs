@@ -209,8 +209,6 @@ namespace UnityEngine
 
         public Transform transform => (Transform)components[0];
 
-        public GameObject gameObject => this;
-
         public int layer { get; set; }
 
         public bool activeSelf => active;
