@@ -161,9 +161,11 @@ public class FactionPortraitDebugger : MonoBehaviour
 
     private void Reload()
     {
-        // The previous faction's buttons are destroyed before the new container is built.
+        // The previous faction's buttons and building selection are cleared before the new
+        // container is built.
         _buttonContainer.DestroyAllChildren();
         _buildingName.Text = "";
+        _currentBlueprint = null;
 
         _container = new GameObject("Container");
         _container.transform.SetParent(_buttonContainer.MonoTransform);

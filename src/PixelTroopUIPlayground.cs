@@ -61,6 +61,11 @@ public class PixelTroopUIPlayground : MonoBehaviour
     /// HandleChangeFaction resets this to 0, so the initial value of 1 is never used.
     /// </summary>
     private int _currentTroopIndex = 1;
+    /// <summary>
+    /// The faction whose troops are listed; it stays put when the faction index moves to a faction
+    /// with no units.
+    /// </summary>
+    private int _troopFaction = 1;
     private List<IUnitDefinition> _troopDefinitions;
     private ResourceDataLoader _dataLoader;
     private int _currentTeam;
@@ -139,13 +144,15 @@ public class PixelTroopUIPlayground : MonoBehaviour
     {
         _currentFaction = faction;
 
-        // A faction with no units is ignored: the current state is kept except the faction index,
-        // which is already overwritten.
+        // A faction with no units is ignored: the listed troops are kept and only the faction
+        // index moves.
         if(_factionLookup.GetAllUnits(_currentFaction).Count > 0)
         {
+            _troopFaction = _currentFaction;
             _troopDefinitions = _factionLookup.GetAllUnits(_currentFaction);
             _currentTroopIndex = 0;
             _factionIndex.Text = _currentFaction.ToString();
+            _troopIndexText.Text = _currentTroopIndex.ToString();
             UpdateCurrentTroop();
         }
     }
@@ -181,13 +188,13 @@ public class PixelTroopUIPlayground : MonoBehaviour
         // The toggle only selects None or Upgraded; the super-upgraded tier cannot be reached from
         // here.
         var type = _upgraded.isOn ? TroopUpgradeType.Upgraded : TroopUpgradeType.None;
-        var reference = new TroopReference(_currentFaction, _currentTroopIndex, type);
+        var reference = new TroopReference(_troopFaction, _currentTroopIndex, type);
         // Each portrait shows a stack size of 10.
         reference.Size = 10;
 
         var definition = _troopLookup.GetDefinition(reference);
         _name.Text = _localizationHandler.GetText(definition.NameKey);
-        _troopDefinitions = _factionLookup.GetAllUnits(_currentFaction);
+        _troopDefinitions = _factionLookup.GetAllUnits(_troopFaction);
 
         var portraits = GameObject.FindObjectsOfType<TroopPortraitBehavior>();
         foreach (var portrait in portraits)

@@ -70,9 +70,9 @@ namespace Tools
                 && x.GetComponent<SelectableIgnoreBehavior>() == null
                 && x.GetComponent<ParticleSystem>() == null
                 ).ToArray();
-            // An empty Bounds has zero size at the origin, so such a child only takes up the
-            // spacing.
-            if (!childRenderers.Any()) return new Bounds();
+            // An empty Bounds has zero size at the child's position, so such a child only takes up
+            // the spacing.
+            if (!childRenderers.Any()) return new Bounds(child.position, Vector3.zero);
             
             var bounds = new Bounds();
             for (var i = 0; i < childRenderers.Length; i++)

@@ -57,9 +57,8 @@ namespace SongsOfConquest.Tools.Cartography
             if (_manifest == null)
                 throw new System.NullReferenceException("Missing manifest!");
 
-            // Throws only when both axes are zero or negative; a size such as (0, 16) passes this
-            // check.
-            if (_size.x <= 0 && _size.y <= 0)
+            // Throws when either axis is zero or negative.
+            if (_size.x <= 0 || _size.y <= 0)
                 throw new System.InvalidOperationException("Size must be larger than zero!");
 
             // One Provider serves as visual provider, minimap provider and map manager, so every
