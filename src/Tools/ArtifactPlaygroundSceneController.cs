@@ -37,12 +37,12 @@ namespace Tools
         /// Pairs a key with a callback, polled every frame from Update; the callback runs once per
         /// key press, not while the key is held.
         /// </summary>
-        class BPCCAction
+        class KeyAction
         {
             private readonly KeyCode _keyCode;
             private readonly Action _callback;
 
-            public BPCCAction( KeyCode keyCode, Action callback ) 
+            public KeyAction( KeyCode keyCode, Action callback ) 
             {
                 _keyCode        = keyCode;
                 _callback       = callback;
@@ -57,7 +57,7 @@ namespace Tools
             }
         }
 
-        private List<BPCCAction>    _actions = new List<BPCCAction>();
+        private List<KeyAction>     _actions = new List<KeyAction>();
         private int                 _currentBackground;
         private Material            _backgroundMaterial;
                 
@@ -214,7 +214,7 @@ namespace Tools
 
         private void AddAction( string helpText, KeyCode keyCode, Action callback )
         {
-            _actions.Add( new BPCCAction( keyCode, callback ) );
+            _actions.Add( new KeyAction( keyCode, callback ) );
 
             // Each button copies its key's callback, so clicking it has the same effect as
             // pressing the shortcut.

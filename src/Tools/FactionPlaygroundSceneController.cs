@@ -45,12 +45,12 @@ namespace Tools
         /// Unlike the artifact scene, this uses a predicate polled each frame, here reading the
         /// Input System keyboard.
         /// </summary>
-        class BPCCAction
+        class KeyAction
         {
             private readonly Func<bool> _check;
             private readonly Action     _callback;
 
-            public BPCCAction( Func<bool> check, Action callback ) 
+            public KeyAction( Func<bool> check, Action callback ) 
             { 
                 _check          = check;
                 _callback       = callback;
@@ -65,7 +65,7 @@ namespace Tools
             }
         }
 
-        private List<BPCCAction>   _actions = new List<BPCCAction>();
+        private List<KeyAction>    _actions = new List<KeyAction>();
         /// <summary>
         /// Tracks everything RefreshView spawned, so the next faction switch can destroy exactly
         /// those objects.
@@ -175,7 +175,7 @@ namespace Tools
 
         private void AddAction( string helpText, Func<bool> check, Action callback ) 
         {
-            _actions.Add( new BPCCAction( check, callback ) );
+            _actions.Add( new KeyAction( check, callback ) );
 
             var helpGo = Instantiate( _helpWindowButtonPrefab, _helpWindowButtonPrefab.transform.parent, true );
             helpGo.SetActive( true );

@@ -42,12 +42,12 @@ namespace Tools
         /// Binds one key to a callback; the same callback is also wired to a help button so key and
         /// click do the same thing.
         /// </summary>
-        private class BPCCAction
+        private class KeyAction
         {
             private readonly KeyCode _keyCode;
             private readonly System.Action _callback;
 
-            public BPCCAction(KeyCode keyCode, System.Action callback)
+            public KeyAction(KeyCode keyCode, System.Action callback)
             {
                 _keyCode = keyCode;
                 _callback = callback;
@@ -125,10 +125,10 @@ namespace Tools
             _helpWindowContainer.SetActive(!_helpWindowContainer.activeSelf);
         }
         
-        private readonly List<BPCCAction> _actions = new List<BPCCAction>();
+        private readonly List<KeyAction> _actions = new List<KeyAction>();
         private void AddAction(string helpText, KeyCode keyCode, System.Action callback)
         {
-            _actions.Add(new BPCCAction(keyCode, callback));
+            _actions.Add(new KeyAction(keyCode, callback));
             // Clones go under the template's own parent so they land in the same help layout.
             var helpButton = Instantiate(_helpWindowButtonPrefab, _helpWindowButtonPrefab.transform.parent, true);
             helpButton.SetActive(true);
