@@ -25,7 +25,7 @@ public class FactionPortraitButton : MonoBehaviour
     [SerializeField]
     private TroopPortraitBehavior _troopPortrait;
 
-    public MapEntityBlueprint MapeEntityBlueprint { get; set; }
+    public MapEntityBlueprint MapEntityBlueprint { get; set; }
     public ICommanderDefinition CommanderDefinition { get; set; }
 
     /// <summary>
@@ -56,7 +56,7 @@ public class FactionPortraitButton : MonoBehaviour
         _commanderContainer.SetActive(false);
         _troopContainer.SetActive(false);
 
-        MapeEntityBlueprint = blueprint;
+        MapEntityBlueprint = blueprint;
         _buildingPortrait.sprite = blueprint.Portrait;
         _buildingPortrait.SetNativeSize();
         // Uses the same scale as the build-site action portrait so the preview matches the in-game

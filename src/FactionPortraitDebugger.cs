@@ -97,13 +97,13 @@ public class FactionPortraitDebugger : MonoBehaviour
         _nextFactionButton.onClick.AddListener(NextFaction);
         _reloadButton.onClick.AddListener(Reload);
 
-        _levelDownButton.OnClicked += HandlelevelDownClicked;
-        _levelUpButton.OnClicked += HandlelevelUpClicked;
+        _levelDownButton.OnClicked += HandleLevelDownClicked;
+        _levelUpButton.OnClicked += HandleLevelUpClicked;
 
         Reload();
     }
 
-    private void HandlelevelUpClicked()
+    private void HandleLevelUpClicked()
     {
         if(_currentBlueprint == null)
         {
@@ -124,7 +124,7 @@ public class FactionPortraitDebugger : MonoBehaviour
         RefreshTownListPortrait();
     }
 
-    private void HandlelevelDownClicked()
+    private void HandleLevelDownClicked()
     {
         // Clamped at 1 and does not wrap, unlike level up.
         _currentLevel--;
@@ -319,7 +319,7 @@ public class FactionPortraitDebugger : MonoBehaviour
         // Selecting a new building always restarts at level 1, which the level buttons assume
         // exists.
         _currentLevel = 1;
-        _currentBlueprint = button.MapeEntityBlueprint;
+        _currentBlueprint = button.MapEntityBlueprint;
 
         RefreshLargePortrait();
         RefreshTownListPortrait();

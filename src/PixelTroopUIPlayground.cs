@@ -109,7 +109,7 @@ public class PixelTroopUIPlayground : MonoBehaviour
         _upgraded.isOn = isUpgraded;
     }
 
-    private void HandleUpgradeChanged(bool arg0)
+    private void HandleUpgradeChanged(bool isUpgraded)
     {
         UpdateCurrentTroop();
     }

@@ -155,9 +155,9 @@ namespace Tools
 
             // A separate container holding only the replacement-art bindings is used to inject
             // ReplacementArtControllers, including inactive ones.
-            var replacmentArtContainer = new DiContainer();
-            _replacementArtProjectInstaller.InstallBindings( replacmentArtContainer );
-            InjectAllChildren<ReplacementArtController>( replacmentArtContainer );
+            var replacementArtContainer = new DiContainer();
+            _replacementArtProjectInstaller.InstallBindings( replacementArtContainer );
+            InjectAllChildren<ReplacementArtController>( replacementArtContainer );
         }
         
         private void InjectAllChildren<T>( DiContainer container ) where T : Component
