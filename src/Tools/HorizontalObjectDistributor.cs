@@ -39,12 +39,12 @@ namespace Tools
                 var bounds = GetTotalBounds(child);
                 // Offset from the pivot to the left edge of the bounds, so the left edge lands on
                 // the running distance.
-                var xMin = child.transform.position.x - bounds.min.x;
-                var xMax = bounds.max.x - bounds.min.x;
+                var pivotOffset = child.position.x - bounds.min.x;
+                var width = bounds.max.x - bounds.min.x;
                 var pos = child.localPosition;
-                pos.x = xMin + distance;
+                pos.x = pivotOffset + distance;
                 // Example: with distance 0, width 2 and spacing 1, the next child starts at 3.
-                distance += xMax + _spacing.x;
+                distance += width + _spacing.x;
                 pos.y = 0;
                 pos.z = rows * _spacing.y;
                 // The row wraps after placing the child that crosses the limit, so a row can
