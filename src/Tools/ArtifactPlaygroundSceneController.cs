@@ -255,7 +255,7 @@ namespace Tools
             // once per second in steps of 1000; for example 3.7 s gives 3000.
             var artifactType = _randomizer.GetRandom( Fennelia.Utilities.ContentProfileType.Standard, (int)Time.realtimeSinceStartup * 1000, tier, ArtifactCategory.None );
             var artifact = _manifest.GetData( artifactType );
-            Debug.Log( $"Random artifact of tier {tier.ToString()} ({tierRange.min}-{tierRange.max}): {artifactType.ToString()} ({artifact.Power})" );
+            Debug.Log( $"Random artifact of tier {tier} ({tierRange.min}-{tierRange.max}): {artifactType} ({artifact.Power})" );
         }
     }
 }
